@@ -1,4 +1,4 @@
-using MigraDoc.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel;
 using PPL_Lib;
 using PPL_FiniteElementAnalysis;
 using System;
@@ -77,8 +77,8 @@ namespace OCalcProReporting
 
             cDocument = new Document();
             section = cPPLMain.BuildStandardReportHeader(cDocument, Name, true);
-            cDocument.DefaultPageSetup.Orientation = MigraDoc.DocumentObjectModel.Orientation.Landscape;
-            cDocument.LastSection.PageSetup.Orientation = MigraDoc.DocumentObjectModel.Orientation.Landscape;
+            cDocument.DefaultPageSetup.Orientation = MigraDocCore.DocumentObjectModel.Orientation.Landscape;
+            cDocument.LastSection.PageSetup.Orientation = MigraDocCore.DocumentObjectModel.Orientation.Landscape;
         }
 
         public override void AddPole(PPLPole pPole, string pPoleName)

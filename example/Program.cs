@@ -11,8 +11,10 @@ public static class Program
     public static void Main(string[] pArgs)
     {
         var info = new PoleLoadInfoFEM();
+        double height = double.Parse(pArgs[1]);
+        int elements = int.Parse(pArgs[2]);
         foreach (var angle in pArgs.Skip(4).Select(a => double.Parse(a)))
-            info.cEngineAtWindAngles[angle] = new PPLFEM_GEN2(double.Parse(pArgs[1]), int.Parse(pArgs[2]), angle);
+            info.cEngineAtWindAngles[angle] = new PPLFEM_GEN2(height, elements, angle);
         var main = new PPLMain { CurrentPoleLoadInfo = pArgs.Length > 4 ? info : new PoleLoadInfo() };
         var report = new Report { SubtypeIndex = int.Parse(pArgs[0]) };
         if (!report.IsApplicable(main, new PPLPole()))

@@ -34,7 +34,7 @@ namespace OCalcProReporting
         {
             get
             {
-                return default(REPORT_TYPE);
+                return REPORT_TYPE.DOCUMENT;
             }
         }
 

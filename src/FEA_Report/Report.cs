@@ -123,9 +123,9 @@ namespace OCalcProReporting
                                     (engine.Value as PPLFEM_GEN2).DumpStiffness(sw);
                             }
 
-                            using (var sw = new StreamReader(tmpFileName))
+                            using (var sr = new StreamReader(tmpFileName))
                             {
-                                var Para = cDocument.LastSection.AddParagraph(sw.ReadToEnd());
+                                var Para = cDocument.LastSection.AddParagraph(sr.ReadToEnd());
                                 Para.Format.Font.Size = 8.25;
                                 Para.Format.Font.Name = "Courier New";
                             }
@@ -146,14 +146,14 @@ namespace OCalcProReporting
                 foreach (KeyValuePair<double, FiniteElementBase> engine in info.cEngineAtWindAngles)
                 {
                     cDocument.LastSection.AddParagraph("\n");
-                    using (var fs = new MemoryStream())  // Stream containing output
+                    using (var ms = new MemoryStream())  // Stream containing output
                     {
-                        var sw = new StreamWriter(fs);
+                        var sw = new StreamWriter(ms);
                         engine.Value.WriteReport(sw);
                         sw.Flush();
 
-                         fs.Position = 0;
-                        var sr = new StreamReader(fs);
+                        ms.Position = 0;
+                        var sr = new StreamReader(ms);
 
                         var Para = cDocument.LastSection.AddParagraph(sr.ReadToEnd());
                         Para.Format.Font.Size = 8.25;
